@@ -371,19 +371,17 @@ public class InitData_ios : Singleton<InitData_ios>
         //-------------------------------------------------------------
         //	전날 게임종료후 지금 이어할때, 출석 체크.
         string now_WeekDate = DateTime.Today.DayOfWeek.ToString();
-        // now_Year holds the day of the year (1 to 366) and now_Day holds the calendar year. The
-        // comparison below and the saves to "LateDay" and "LateYear" depend on this exact pairing,
-        // so renaming or swapping one without the others breaks attendance.
-        int now_Year = DateTime.Today.DayOfYear;
-        int now_Day = DateTime.Today.Year;
+        // now_Day is the day of the year (1 to 366), not of the month.
+        int now_Day = DateTime.Today.DayOfYear;
+        int now_Year = DateTime.Today.Year;
         Debug.Log("NOW WEEK = " + now_WeekDate);
-        Debug.Log("NOW DAY = " + now_Year);
-        Debug.Log("NOW YEAR = " + now_Day);
+        Debug.Log("NOW DAY = " + now_Day);
+        Debug.Log("NOW YEAR = " + now_Year);
 
         // A new day is a later year, or the same year with a later day of the year. For example,
         // stored year Y at day 365 against now Y+1 at day 1 counts as new. With no stored
         // "LateYear", lateYear stays -1, so any run counts as new.
-        bool isNewDay = now_Day > ud.lateYear || (now_Day == ud.lateYear && now_Year > ud.lateDay);
+        bool isNewDay = now_Year > ud.lateYear || (now_Year == ud.lateYear && now_Day > ud.lateDay);
 
         // lateDay < 0 also counts the case where "LateYear" was stored but "LateDay" was not.
         if (ud.lateDay < 0 || isNewDay)
@@ -404,9 +402,9 @@ public class InitData_ios : Singleton<InitData_ios>
             ud.conditionDictionary[GameData.CHAR_CONDITION.WEEK_ATTENDANCE]++;
         }
 
-        ud.lateDay = now_Year;
+        ud.lateDay = now_Day;
         ud.lateWeek = now_WeekDate;
-        ud.lateYear = now_Day;
+        ud.lateYear = now_Year;
 
         // This fill runs after USER_MAP was written. When "MapInfo" is missing, USER_MAP is never
         // set here at all. MAP_CITY is the only map that starts unlocked.
@@ -428,8 +426,8 @@ public class InitData_ios : Singleton<InitData_ios>
         // These are saved so a later launch on the same day compares against today and counts
         // nothing again.
         ES2.Save(now_WeekDate, "LateWeek");
-        ES2.Save(now_Year, "LateDay");
-        ES2.Save(now_Day, "LateYear");
+        ES2.Save(now_Day, "LateDay");
+        ES2.Save(now_Year, "LateYear");
         ES2.Save(ud.conditionDictionary, "ConditionInfo");
 
         // bestCharID is loaded into UserData only. No SaveData entry is written for it here.

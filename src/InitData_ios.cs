@@ -26,7 +26,7 @@ public class InitData_ios : Singleton<InitData_ios>
         ud.selectedCharID = GameData.CHAR_ID.CHAR_SALESMAN;
         if (ES2.Exists("character"))
         {
-            ud.selectedCharID = (GameData.CHAR_ID)ES2.Load<GameData.CHAR_ID>("character");
+            ud.selectedCharID = ES2.Load<GameData.CHAR_ID>("character");
             Singleton<SaveData>.Instance.setData(SaveData.SAVE_DATA.SELETED_CHARACTER, Convert.ToInt32(ud.selectedCharID).ToString());
             Debug.Log("IOS SAVE CHARACTER");
         }
@@ -282,7 +282,7 @@ public class InitData_ios : Singleton<InitData_ios>
         if (ES2.Exists("LateWeek"))
         {
             ud.lateWeek = ES2.Load<string>("LateWeek");
-            Singleton<SaveData>.Instance.setData(SaveData.SAVE_DATA.LATE_WEEK, ud.lateWeek.ToString());
+            Singleton<SaveData>.Instance.setData(SaveData.SAVE_DATA.LATE_WEEK, ud.lateWeek);
             Debug.Log("IOS SAVE LATE WEEK");
         }
 
@@ -356,7 +356,7 @@ public class InitData_ios : Singleton<InitData_ios>
         if (ES2.Exists("inviteCode"))
         {
             ud.inviteCode = ES2.Load<string>("inviteCode");
-            Singleton<SaveData>.Instance.setData(SaveData.SAVE_DATA.INVITE_CODE, ud.inviteCode.ToString());
+            Singleton<SaveData>.Instance.setData(SaveData.SAVE_DATA.INVITE_CODE, ud.inviteCode);
             Debug.Log("IOS SAVE INVITE CODE");
         }
 
